@@ -31,7 +31,7 @@ class Program
         }
         catch (Exception e)
         {
-            Console.WriteLine($"{{\"error\": \"{e.Message}\"}}");
+            Console.WriteLine($"{{\"error\": \"{System.Text.Json.JsonEncodedText.Encode(e.Message)}\"}}");
         }
     }
 }

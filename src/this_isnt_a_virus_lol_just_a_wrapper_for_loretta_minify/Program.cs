@@ -37,7 +37,7 @@ namespace this_isnt_a_virus_lol_just_a_wrapper_for_loretta_minify
             }
             catch (Exception e)
             {
-                Console.WriteLine($"{{\"error\": \"{e.Message}\"}}");
+                Console.WriteLine($"{{\"error\": \"{System.Text.Json.JsonEncodedText.Encode(e.Message)}\"}}");
             }
         }
     }
